@@ -6,6 +6,7 @@ using DG.Tweening;
 using Vallatra.Ad;
 using VallaTra.Data;
 using VallaTra.Skills;
+using VallaTra.Utils;
 
 namespace VallaTra.Menu.Customization
 {
