@@ -39,5 +39,18 @@ namespace Tests
             Assert.Equal((1, 0, 2), (loaded.skinCurrentIndex, loaded.spotCurrentIndex, loaded.magicCurrentIndex));
             Assert.Equal((12, 55), (loaded.phenotype.tail, loaded.phenotype.ears));
         }
+
+        [Fact]
+        public void ASaveFromBeforeAnItemWasAddedStillLoads()
+        {
+            var scene = Scene.Load();
+            var data = scene.Data.customiztionData;
+            data.skins = data.skins[..2];
+            data.skins[1].bought = true;
+            scene.Data.saveData.Save();
+
+            var loaded = Scene.Load().Data.customiztionData;
+            Assert.Equal((true, true, false), (loaded.skins[0].bought, loaded.skins[1].bought, loaded.skins[2].bought));
+        }
     }
 }

@@ -21,8 +21,7 @@ namespace VallaTra.Data
 
         public void Load()
         {
-            // Load assumes the bought arrays were saved at least as long as the current item
-            // lists; a list grown since saving makes LoadArray index past the end.
+            // A list grown since saving keeps the configured bought flags of its new items.
             this.Data.firstLaunch = firstLaunch;
             this.Data.showTutorial = showTutorial;
             LoadArray(ref boughtMagic, this.Data.magic);
@@ -123,7 +122,7 @@ namespace VallaTra.Data
 
         private void LoadArray(ref bool[] loadedArray, VallaTra.Menu.Customization.CustomizationItem[] arrayToLoadInfoInto)
         {
-            for (int i = 0; i < arrayToLoadInfoInto.Length; i++)
+            for (int i = 0; i < arrayToLoadInfoInto.Length && i < loadedArray.Length; i++)
             {
                 // Only the bought flag is restored; prices and textures stay as configured on the
                 // items.
