@@ -11,6 +11,11 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+
+        /// <summary>Nothing to free: the stand-in holds no engine memory.</summary>
+        public static void Destroy(Object obj)
+        {
+        }
     }
 
     public class GameObject : Object

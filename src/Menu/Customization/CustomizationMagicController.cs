@@ -22,6 +22,7 @@ namespace VallaTra.Menu.Customization
             if (data.magic[dressNum].material != null)
             {
                 magicRenderer.gameObject.SetActive(true);
+                Destroy(magicRenderer.material);
                 magicRenderer.material = new Material(data.magic[dressNum].material);
             }
         }

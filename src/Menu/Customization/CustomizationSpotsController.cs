@@ -35,7 +35,8 @@ namespace VallaTra.Menu.Customization
                 if (magicRenderer != null)
                 {
                     // A new material instance is assigned on each change, so the shared asset is
-                    // never modified.
+                    // never modified; the previous instance is destroyed, so none accumulate.
+                    Destroy(magicRenderer.material);
                     magicRenderer.material = new Material(data.spots[hatNum].material);
                 }
             }
