@@ -18,18 +18,18 @@ namespace VallaTra.Menu.Customization
             base.Start();
         }
 
-        protected override bool IsBought(int hatNum)
+        protected override bool IsBought(int dressNum)
         {
-            return data.spots[hatNum].bought;
+            return data.spots[dressNum].bought;
         }
 
-        protected override void InstantiateDress(int hatNum)
+        protected override void InstantiateDress(int dressNum)
         {
             // Reset first so an entry without a material, such as a "none" option, leaves the
             // spots hidden.
             spotsTransform.gameObject.SetActive(false);
 
-            if (data.spots[hatNum] != null && data.spots[hatNum].material != null)
+            if (data.spots[dressNum] != null && data.spots[dressNum].material != null)
             {
                 spotsTransform.gameObject.SetActive(true);
                 if (magicRenderer != null)
@@ -37,7 +37,7 @@ namespace VallaTra.Menu.Customization
                     // A new material instance is assigned on each change, so the shared asset is
                     // never modified; the previous instance is destroyed, so none accumulate.
                     Destroy(magicRenderer.material);
-                    magicRenderer.material = new Material(data.spots[hatNum].material);
+                    magicRenderer.material = new Material(data.spots[dressNum].material);
                 }
             }
         }
