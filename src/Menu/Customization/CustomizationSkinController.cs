@@ -92,10 +92,10 @@ namespace VallaTra.Menu.Customization
             reward.SetReward(() => {
                 // The economy upgrade level multiplies the reward with a floor of 1, so level 0
                 // and level 1 both pay 40 and level 3 pays 120.
-                int localizationMultiplier = Singleton<GameData>.Instance.upgradeData.GetUpgradeByName("economyUpgrName").CurrentUpgradeLevel;
-                if (localizationMultiplier < 1)
-                    localizationMultiplier = 1;
-                Singleton<GameData>.Instance.moneyData.Money += 40 * localizationMultiplier;
+                int rewardMultiplier = Singleton<GameData>.Instance.upgradeData.GetUpgradeByName("economyUpgrName").CurrentUpgradeLevel;
+                if (rewardMultiplier < 1)
+                    rewardMultiplier = 1;
+                Singleton<GameData>.Instance.moneyData.Money += 40 * rewardMultiplier;
             });
         }
 
