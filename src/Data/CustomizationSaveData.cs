@@ -90,10 +90,10 @@ namespace VallaTra.Data
             SavePhenotype(this.Data.phenotype);
         }
 
-        private void SaveCustomizationIndexes(int skin, int tusk, int spot)
+        private void SaveCustomizationIndexes(int skin, int magic, int spot)
         {
             skinCurrentIndex = skin;
-            tuskCurrentIndex = tusk;
+            tuskCurrentIndex = magic;
             spotsCurrentIndex = spot;
         }
 
@@ -113,10 +113,10 @@ namespace VallaTra.Data
             phenotype = new CustomizationData.Phenotype(phenotypeData);
         }
 
-        private void LoadCustomizationIndexes(int skinCurrentIndex, int tuskCurrentIndex, int spotIndex)
+        private void LoadCustomizationIndexes(int skinCurrentIndex, int magicCurrentIndex, int spotIndex)
         {
             this.Data.skinCurrentIndex = skinCurrentIndex;
-            this.Data.magicCurrentIndex = tuskCurrentIndex;
+            this.Data.magicCurrentIndex = magicCurrentIndex;
             this.Data.spotCurrentIndex = spotIndex;
         }
 
