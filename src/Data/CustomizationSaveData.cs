@@ -14,7 +14,7 @@ namespace VallaTra.Data
         private bool firstLaunch;
         private bool showTutorial;
         private bool[] boughtMagic, boughtSkins, boughtSpots;
-        private VallaTra.Menu.Customization.CustomizationData.Phenotype phenotype;
+        private CustomizationData.Phenotype phenotype;
         private int tuskCurrentIndex, skinCurrentIndex, spotsCurrentIndex;
 
         public CustomizationData Data => Singleton<GameData>.Instance.customiztionData;
@@ -97,7 +97,7 @@ namespace VallaTra.Data
             spotsCurrentIndex = spot;
         }
 
-        private void SaveArray(ref bool[] saveArray, VallaTra.Menu.Customization.CustomizationItem[] arrayToBeSaved)
+        private void SaveArray(ref bool[] saveArray, CustomizationItem[] arrayToBeSaved)
         {
             saveArray = new bool[arrayToBeSaved.Length];
             for (int i = 0; i < arrayToBeSaved.Length; i++)
@@ -106,7 +106,7 @@ namespace VallaTra.Data
             }
         }
 
-        private void SavePhenotype(VallaTra.Menu.Customization.CustomizationData.Phenotype phenotypeData)
+        private void SavePhenotype(CustomizationData.Phenotype phenotypeData)
         {
             // A new copy is stored so later slider edits to the live phenotype do not change the
             // snapshot before the next Save.
@@ -120,7 +120,7 @@ namespace VallaTra.Data
             this.Data.spotCurrentIndex = spotIndex;
         }
 
-        private void LoadArray(ref bool[] loadedArray, VallaTra.Menu.Customization.CustomizationItem[] arrayToLoadInfoInto)
+        private void LoadArray(ref bool[] loadedArray, CustomizationItem[] arrayToLoadInfoInto)
         {
             for (int i = 0; i < arrayToLoadInfoInto.Length && i < loadedArray.Length; i++)
             {
@@ -130,7 +130,7 @@ namespace VallaTra.Data
             }
         }
 
-        private void LoadPhenotype(VallaTra.Menu.Customization.CustomizationData.Phenotype phenotype)
+        private void LoadPhenotype(CustomizationData.Phenotype phenotype)
         {
             this.Data.phenotype.SetValues(phenotype);
         }

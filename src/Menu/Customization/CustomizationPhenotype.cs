@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+using VallaTra.Data;
+using VallaTra.Utils;
 
 namespace VallaTra.Menu.Customization
 {
@@ -41,7 +43,7 @@ namespace VallaTra.Menu.Customization
         {
             // Phenotype is a class instance held by the game data, so the listeners below mutate
             // the saved data itself, not a copy.
-            var phenotype = VallaTra.Utils.Singleton<VallaTra.Data.GameData>.Instance.customiztionData.phenotype;
+            var phenotype = Singleton<GameData>.Instance.customiztionData.phenotype;
 
             // Sliders are set before any listener is attached, so restoring them does not fire
             // handlers; the shapes are therefore applied explicitly on the next line.
@@ -120,7 +122,7 @@ namespace VallaTra.Menu.Customization
         /// Applies every stored value to the mesh; the call order does not matter because each
         /// shape is independent.
         /// </summary>
-        private void SetAllBlendShapes(VallaTra.Menu.Customization.CustomizationData.Phenotype phenotype)
+        private void SetAllBlendShapes(CustomizationData.Phenotype phenotype)
         {
             SetBlendShape(BlendShapes.Face1, phenotype.face1);
             SetBlendShape(BlendShapes.Eyes, phenotype.eyes);
@@ -151,7 +153,7 @@ namespace VallaTra.Menu.Customization
         /// Assigning a slider value clamps it to that slider's min and max, so an out-of-range
         /// saved value shows clamped while the mesh still receives the raw stored value.
         /// </summary>
-        private void SetPhenotype(VallaTra.Menu.Customization.CustomizationData.Phenotype phenotype)
+        private void SetPhenotype(CustomizationData.Phenotype phenotype)
         {
             this.eyesSlider.value = phenotype.eyes;
             this.face1Slider.value = phenotype.face1;
